@@ -1,0 +1,37 @@
+using UnityEngine;
+using System.Collections;
+
+public class CotCoControler : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+
+	/// <summary>
+	/// Starts the lowering coroutine by name.
+	/// </summary>
+	public void LaCo_MoveDown()
+	{
+		StartCoroutine (EncryptManager.getInstance ().decode ("BiQAJCAFPCU="));
+	}
+
+	IEnumerator MoveDown()
+	{
+		float posAdd = 0.01f;
+		while (true) {
+			yield return new WaitForSeconds (0.005f);
+			transform.localPosition = new Vector3 (transform.localPosition.x, transform.localPosition.y - posAdd, 0);
+			// Moves down 0.01 every tick and stops once local y reaches -1 or lower.
+			if (transform.localPosition.y <= -1f) {
+				break;
+			}
+		}
+	}
+
+}
