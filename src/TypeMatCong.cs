@@ -1,0 +1,7 @@
+/// <summary>
+/// Pipe entrances: Ngang is entered sideways, Doc downward.
+/// </summary>
+public enum TypeMatCong {
+	Ngang,
+	Doc
+}
