@@ -77,6 +77,13 @@ namespace UnityEngine
             return null;
         }
 
+        public Component GetComponent(string type)
+        {
+            foreach (Component c in components)
+                if (c.GetType().Name == type) return c;
+            return null;
+        }
+
         public static GameObject Find(string name)
         {
             foreach (GameObject go in Engine.Objects(true))
