@@ -14,7 +14,7 @@ public static class Commands
     {
         Scenes.Register();
         Engine.LoadScene(Scenes.Home);
-        Frames(1);
+        Engine.Step();
     }
 
     /// <summary>Carries out one command; false when it is not understood.</summary>
@@ -63,9 +63,9 @@ public static class Commands
     /// <summary>Steps frames; after a scene load, one more so that the new scene has started.</summary>
     public static void Frames(int count)
     {
-        string scene = Engine.SceneName;
+        int loads = Engine.LoadCount;
         for (int i = 0; i < count; i++) Engine.Step();
-        if (Engine.SceneName != scene || Engine.FrameCount == 1) Engine.Step();
+        if (Engine.LoadCount != loads) Engine.Step();
     }
 
     /// <summary>What a player would see and hear since the last report.</summary>

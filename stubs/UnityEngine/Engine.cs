@@ -24,6 +24,7 @@ namespace UnityEngine
 
         public static string SceneName { get; private set; }
         public static int FrameCount { get; private set; }
+        public static int LoadCount { get; private set; }
         /// <summary>What the player would see or hear: log lines, sounds played and pages opened.</summary>
         public static readonly List<string> Log = new List<string>(), Sounds = new List<string>(), Urls = new List<string>();
 
@@ -63,6 +64,7 @@ namespace UnityEngine
         public static void LoadScene(string name)
         {
             pendingScene = null;
+            LoadCount++;
             foreach (GameObject go in roots.ToList())
                 if (!go.kept) Remove(go);
             building = true;
