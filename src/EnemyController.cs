@@ -306,6 +306,7 @@ public class EnemyController : MonoBehaviour {
 				enemyDie = true;
 				enemyRuaRunning = false;
 				enemyRuaIsVer2 = true;
+				MainScene.Instance.InstanceTextScore (200, transform.position);
 			} else if(enemyDie){
 				StartCoroutine (EncryptManager.getInstance().decode ("CCMXLwMPCSQOAgsGJyISJBY="));
 				enemyDie = false; /// enemyDie = false -> Die: enemyDie = true
