@@ -89,4 +89,114 @@ public class HeroTests
         Assert.True(Enemy("Walker").enemyDie);
         Assert.Equal(300, GameContex.numScore);
     }
+
+    [Fact]
+    public void EnemiesWaitForTheCameraWalkTurnHopFlyAndShootAndStopWhenLeftBehind()
+    {
+        BeginMain();
+        Do("wait 60");
+        Assert.Equal(11f, At("Walker").x, 2);
+        Place("Hero", 6f, -1.25f);
+        float walkerMin = 11f, brickWalkerMin = 7f, brickWalkerMax = 6f;
+        for (int i = 0; i < 300; i++)
+        {
+            Do("wait 1");
+            walkerMin = System.Math.Min(walkerMin, At("Walker").x);
+            brickWalkerMin = System.Math.Min(brickWalkerMin, At("BrickWalker").x);
+            brickWalkerMax = System.Math.Max(brickWalkerMax, At("BrickWalker").x);
+        }
+        Assert.InRange(walkerMin, 8.4f, 8.8f);
+        Assert.True(At("Walker").x > walkerMin + 0.5f);
+        Assert.True(brickWalkerMin > 5.75f && brickWalkerMax < 7.25f && brickWalkerMax - brickWalkerMin > 0.8f);
+
+        Place("Hero", 23f, -1.25f);
+        float hopperTop = -2f, flyerMin = 1f, flyerMax = -2f;
+        GameObject bullet = null;
+        float bulletFrom = 0f, bulletTo = 0f;
+        for (int i = 0; i < 600; i++)
+        {
+            Do("wait 1");
+            hopperTop = System.Math.Max(hopperTop, At("Hopper").y);
+            flyerMin = System.Math.Min(flyerMin, At("Flyer").y);
+            flyerMax = System.Math.Max(flyerMax, At("Flyer").y);
+            if ((object)bullet == null && Shown("BulletEnemy(Clone)")) bulletFrom = (bullet = Find("BulletEnemy(Clone)")).transform.position.x;
+            else if (bullet) bulletTo = bullet.transform.position.x;
+        }
+        Assert.True(hopperTop > -0.6f);
+        Assert.True(flyerMin < -0.9f && flyerMax > 0.4f);
+        Assert.True(bulletTo < bulletFrom - 1f && !bullet);
+        Assert.True(Enemy("Walker").enemyDie);
+    }
+
+    [Fact]
+    public void SideContactShrinksABigHeroForASecondAndKillsASmallOne()
+    {
+        BeginMain();
+        GameContex.isSupperMario = true;
+        Place("Hero", 10f, -1.25f);
+        Place("Walker", 10.2f, -1.25f);
+        Do("wait 2");
+        Assert.False(GameContex.isSupperMario);
+        Assert.True(Shown("Shield"));
+        Do("wait 62");
+        Assert.False(Shown("Shield"));
+        Place("Walker", At("Hero").x + 0.2f, -1.25f);
+        Do("wait 2");
+        Assert.True(Get<PlayerController>("Hero").playerDie);
+        Assert.Contains("player_Die", Engine.Sounds);
+        Do("wait 100");
+        Assert.Equal("ReadyScene", Scene);
+        Assert.Equal(5, GameContex.numLifes);
+    }
+
+    [Fact]
+    public void FallingIntoThePitKillsAndBelowZeroLivesTheGameStartsOver()
+    {
+        BeginMain();
+        GameContex.numLifes = 0;
+        GameContex.numScore = 500;
+        GameContex.numCoin = 5;
+        GameContex.curLevel = 2;
+        Place("Hero", 14.75f, -1.25f);
+        Do("wait 150");
+        Assert.Contains("gameOver", Engine.Sounds);
+        Assert.Equal("ReadyScene", Scene);
+        Assert.Equal((6, 1, 0, 0), (GameContex.numLifes, GameContex.curLevel, GameContex.numCoin, GameContex.numScore));
+    }
+
+    static void HitBrick(float x)
+    {
+        Place("Hero", x, -1.25f);
+        Do("hold UpArrow", "wait 2", "release UpArrow", "wait 60");
+    }
+
+    [Fact]
+    public void BricksGiveCoinsOrAnItemBreakOrBumpAndHitWhatStandsOnThem()
+    {
+        BeginMain();
+        HitBrick(0f);
+        Assert.Equal(1, GameContex.numCoin);
+        Assert.Contains("coin", Engine.Sounds);
+        HitBrick(1.5f);
+        Assert.Contains("itemShow", Engine.Sounds);
+        Assert.True(At("Mushroom(Clone)").y > -0.5f);
+        Engine.Sounds.Clear();
+        HitBrick(1.5f);
+        Assert.Equal(new[] { "not_Trigger_Brick" }, Engine.Sounds.FindAll(s => s.Contains("Brick") || s == "itemShow"));
+        Place("BrickWalker", 6.5f, 0f);
+        HitBrick(6.5f);
+        Assert.True(Enemy("BrickWalker").enemyDie);
+        Assert.True(Shown("Brick1"));
+        GameContex.isSupperMario = true;
+        HitBrick(7f);
+        Assert.False(Shown("Brick2"));
+        Assert.Contains("brickBreak", Engine.Sounds);
+        Do("wait 600");
+        Place("Mushroom(Clone)", 6f, -0.03f);
+        Do("wait 2");
+        float facing = Find("Mushroom(Clone)").transform.localScale.x;
+        Place("Hero", 6f, -1.25f);
+        Do("hold UpArrow", "wait 3");
+        Assert.Equal(-facing, Find("Mushroom(Clone)").transform.localScale.x);
+    }
 }
