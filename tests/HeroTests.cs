@@ -167,7 +167,7 @@ public class HeroTests
     static void HitBrick(float x)
     {
         Place("Hero", x, -1.25f);
-        Do("hold UpArrow", "wait 2", "release UpArrow", "wait 60");
+        Do("wait 1", "hold UpArrow", "wait 2", "release UpArrow", "wait 60");
     }
 
     [Fact]
@@ -198,5 +198,93 @@ public class HeroTests
         Place("Hero", 6f, -1.25f);
         Do("hold UpArrow", "wait 3");
         Assert.Equal(-facing, Find("Mushroom(Clone)").transform.localScale.x);
+    }
+
+    [Fact]
+    public void MushroomGrowsFlowerGivesShootingToABigHeroAndStarGivesAShieldFor16Seconds()
+    {
+        BeginMain();
+        HitBrick(3f);
+        Place("Hero", 3f, 0f);
+        Do("wait 2");
+        Assert.True(GameContex.isSupperMario);
+        Assert.False(GameContex.isShooting);
+        Assert.Equal(1000, GameContex.numScore);
+        Assert.True(Shown("EffectAnItem(Clone)"));
+
+        BeginMain();
+        HitBrick(1.5f);
+        Do("wait 600");
+        Place("Hero", At("Mushroom(Clone)").x, -1.25f);
+        Do("wait 2");
+        Assert.True(GameContex.isSupperMario);
+        Assert.False(Shown("Mushroom(Clone)"));
+        HitBrick(3f);
+        Place("Hero", 3f, 0f);
+        Do("wait 2");
+        Assert.True(GameContex.isShooting);
+        Assert.Equal(2000, GameContex.numScore);
+        HitBrick(4.5f);
+        Place("Hero", 1.5f, -1.25f);
+        Do("wait 300");
+        Place("Hero", At("Star(Clone)").x, At("Star(Clone)").y);
+        Do("wait 2");
+        Assert.True(GameContex.isShield);
+        Assert.Equal(3000, GameContex.numScore);
+        Do("wait 950");
+        Assert.True(GameContex.isShield);
+        Do("wait 20");
+        Assert.False(GameContex.isShield);
+    }
+
+    [Fact]
+    public void ShootingSendsOneBouncingBulletAtATimeThatKillsAndVanishesOnWalls()
+    {
+        BeginMain();
+        GameContex.isSupperMario = GameContex.isShooting = true;
+        Place("Hero", 9f, -1.25f);
+        Place("Plant", 10.5f, -1.2f);
+        Place("Walker", 11.5f, -1.25f);
+        Do("touch Shoot", "untouch Shoot", "touch Shoot", "untouch Shoot");
+        Assert.Equal(1, Count("BulletPlayer(Clone)"));
+        Assert.True(At("BulletPlayer(Clone)").x > 9f);
+        Do("wait 20");
+        Assert.False(Shown("Plant"));
+        Assert.Equal(300, GameContex.numScore);
+        Do("touch Shoot", "untouch Shoot", "wait 40");
+        Assert.True(Enemy("Walker").enemyDie);
+        Assert.Equal(400, GameContex.numScore);
+        Assert.Equal(0, Count("BulletPlayer(Clone)"));
+        Find("Hero").transform.localScale = new Vector3(-1f, 1f, 1f);
+        Do("touch Shoot", "untouch Shoot", "wait 3");
+        Assert.True(At("BulletPlayer(Clone)").x < 8.8f);
+        Do("wait 20");
+        Assert.Equal(0, Count("BulletPlayer(Clone)"));
+    }
+
+    [Fact]
+    public void ThePlantRisesAndSinksHurtsOnTouchAndDiesToTheShield()
+    {
+        BeginMain();
+        Place("Hero", 23f, -1.25f);
+        float top = -1f, last = 0f;
+        for (int i = 0; i < 600; i++)
+        {
+            Do("wait 1");
+            top = System.Math.Max(top, last = At("Plant").y);
+        }
+        Assert.Equal(0.11f, top, 1);
+        GameContex.isSupperMario = true;
+        Place("Hero", 26f, -0.2f);
+        Place("Plant", 26f, 0f);
+        Do("wait 2");
+        Assert.False(GameContex.isSupperMario);
+        Place("Plant", 26f, -0.9f);
+        Do("wait 70");
+        GameContex.isShield = true;
+        Place("Plant", 26f, 0f);
+        Do("wait 2");
+        Assert.False(Shown("Plant"));
+        Assert.Equal(300, GameContex.numScore);
     }
 }
