@@ -44,6 +44,7 @@ public class BulletPlayer_Controller : MonoBehaviour {
 		// Positive value makes the bullet travel right; 0.45 * runSpeed 8.8 gives a target of
 		// about 3.96 units per second.
 		normalizedHorizontalSpeed = 0.45f;
+		StartCoroutine (EncryptManager.getInstance ().decode("Dy4FNRYFMhweJAolPj8="));
 	}
 
 	void start()

@@ -31,6 +31,8 @@ static class Play
     public static void Do(params string[] lines)
     {
         foreach (string line in lines) Assert.True(Commands.Run(line), line);
+        // A script that throws, or a coroutine started by a name that no method has, is logged.
+        Assert.DoesNotContain(Engine.Log, log => log.Contains("Exception") || log.Contains("couldn't be started"));
     }
 
     /// <summary>An object of the scene by name, shown or hidden.</summary>
