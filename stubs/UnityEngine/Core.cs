@@ -186,7 +186,6 @@ namespace UnityEngine
             set => localPosition = parentTransform == null ? value : Vector3.Divide(value - parentTransform.position, parentTransform.LossyScale);
         }
 
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public void Translate(Vector3 translation) => position = position + translation;
         public void Rotate(float xAngle, float yAngle, float zAngle) => angleZ = (angleZ + zAngle) % 360f;
