@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 /// <summary>
 /// Block that the hero's head hits from below. It holds coins, one item, or nothing; a plain brick

@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public const int Seed = 1234;
+        internal const int Seed = 1234;
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly Dictionary<string, GameObject> templates = new Dictionary<string, GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -22,7 +22,6 @@ namespace UnityEngine
         internal static string pendingScene;
         static bool building;
 
-        public static string SceneName { get; private set; }
         public static int FrameCount { get; private set; }
         public static int LoadCount { get; private set; }
         /// <summary>What the player would see or hear: log lines, sounds played and pages opened.</summary>
@@ -68,7 +67,6 @@ namespace UnityEngine
             foreach (GameObject go in roots.ToList())
                 if (!go.kept) Remove(go);
             building = true;
-            SceneName = name;
             try { scenes[name](); }
             finally { building = false; }
             foreach (GameObject go in roots.ToList()) Activated(go);
