@@ -179,10 +179,11 @@ public class EnemyController : MonoBehaviour {
 			yield return new WaitForSeconds (3.6f);
 			postCamera_EnemyOutX = MainScene.Instance.postLeftCamera.localPosition.x + MainScene.Instance.cameraObj.localPosition.x - 4.38f;
 			postCamera_EnemyOutY = MainScene.Instance.postLeftCamera.localPosition.y + MainScene.Instance.cameraObj.localPosition.y;
-			// Leaving past the left edge or falling below the camera's left post only marks the
-			// enemy dead, which stops its movement.
+			// Leaving past the left edge or falling below the camera's left post marks the enemy
+			// dead and removes it, which ends its movement and shooting.
 			if (postCamera_EnemyOutX >= transform.localPosition.x || postCamera_EnemyOutY >= transform.localPosition.y) {
 				enemyDie = true;
+				Destroy (gameObject);
 				break;
 			}
 		}
@@ -234,6 +235,11 @@ public class EnemyController : MonoBehaviour {
 		} else if (typeEnemy == TypeEnemy.Enemy4) {
 			MainScene.Instance.InstanceTextScore (300, transform.position);
 			_animator.Play (EncryptManager.getInstance ().decode ("DiUTLB1eFA8fJA=="));
+			// As in Enemy4Die: movement, the shooting loop and a shot it has started stop here.
+			StopCoroutine (EncryptManager.getInstance().decode ("DiUTLB1eFAYZNwE/Ow=="));
+			StopCoroutine (EncryptManager.getInstance().decode ("DiUTLB1eFAYZNwEuJDwY"));
+			StopCoroutine (EncryptManager.getInstance().decode ("DiUTLB1eFBgCIBYeGCMZLhA="));
+			StopCoroutine (EncryptManager.getInstance().decode ("DiUTLB1eFBgeLgse"));
 		}
 		// int.MinValue leaves only the top bit set in the mask, so the controller no longer treats
 		// ordinary layers as platforms.
@@ -381,9 +387,12 @@ public class EnemyController : MonoBehaviour {
 	public void Enemy4Die()
 	{
 		GetComponent<BoxCollider2D> ().enabled = false;
-		// Both movement coroutines are stopped by name, because they keep restarting each other.
+		// Both movement coroutines are stopped by name, because they keep restarting each other;
+		// so are the shooting loop and a shot it has already started.
 		StopCoroutine (EncryptManager.getInstance().decode ("DiUTLB1eFAYZNwE/Ow=="));
 		StopCoroutine (EncryptManager.getInstance().decode ("DiUTLB1eFAYZNwEuJDwY"));
+		StopCoroutine (EncryptManager.getInstance().decode ("DiUTLB1eFBgCIBYeGCMZLhA="));
+		StopCoroutine (EncryptManager.getInstance().decode ("DiUTLB1eFBgeLgse"));
 		transform.GetChild (0).gameObject.SetActive (false);
 		enemyDie = true;
 		PriraDor.SoundManager.EnemyFly_Die ();

@@ -60,9 +60,8 @@ public class HomeScene : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
-		// GetKey is true on every frame the key is held, so these calls can repeat while Escape
-		// stays down.
-		if (Input.GetKey (KeyCode.Escape)) {
+		// GetKeyDown is true only on the frame the key goes down, so a held Escape acts once.
+		if (Input.GetKeyDown (KeyCode.Escape)) {
 			PriraDor.SoundManager.Pause();
 			PriraDor.SoundManager.PlayClickButton();
 			popupExit.SetActive(true);

@@ -116,12 +116,12 @@ public class MainScene : MonoBehaviour {
 	}
 	
 	void Update () {
-		// Unlike the pause button, this path does not set isStopClick, so it can trigger again
-		// each frame.
+		// Like the pause button, this sets isStopClick, so a held Escape pauses once.
 		if (Input.GetKey (KeyCode.Escape) && isStopClick == false) {
 			PriraDor.SoundManager.Pause();
 			popupPause.SetActive(true);
 			moveButton_Parent.SetActive(false);
+			isStopClick = true;
 			Time.timeScale = 0;
 		}
 	}

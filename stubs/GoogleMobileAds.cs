@@ -1,6 +1,6 @@
 // Stand-in for Google Mobile Ads (GoogleMobileAds.Api), which can't be had here: no network and no
 // ads. An ad loads when asked, raising its loaded event, and is shown once per load, raising its
-// opening and closed events.
+// opening and closed events; a destroyed ad is not shown.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -53,6 +53,8 @@ namespace GoogleMobileAds.Api
         }
 
         public bool IsLoaded() => loaded;
+
+        public void Destroy() => loaded = false;
 
         public void Show()
         {

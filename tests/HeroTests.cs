@@ -56,10 +56,17 @@ public class HeroTests
         float y = popUp.transform.position.y;
         Do("wait 10");
         Assert.True(popUp.transform.position.y > y);
+        // The flyer is stomped shortly before its next shot is due: it fires no more.
+        Place("Hero", 23f, -1.25f);
+        for (int i = 0; i < 300 && !Engine.Sounds.Contains("soundEnemyShoot"); i++) Do("wait 1");
+        Do("wait 90");
         Place("Hero", 20f, 1f);
         Place("Flyer", 20f, -0.3f);
-        Do("wait 30");
+        for (int i = 0; i < 30 && !Enemy("Flyer").enemyDie; i++) Do("wait 1");
         Assert.True(Enemy("Flyer").enemyDie);
+        Engine.Sounds.Clear();
+        Do("wait 70");
+        Assert.DoesNotContain("soundEnemyShoot", Engine.Sounds);
         Assert.Equal(400, GameContex.numScore);
         Place("Hero", 28f, -0.6f);
         Place("Hopper", 28f, -1.25f);
@@ -125,7 +132,7 @@ public class HeroTests
         Assert.True(hopperTop > -0.6f);
         Assert.True(flyerMin < -0.9f && flyerMax > 0.4f);
         Assert.True(bulletTo < bulletFrom - 1f && !bullet);
-        Assert.True(Enemy("Walker").enemyDie);
+        Assert.False(Shown("Walker"));
     }
 
     [Fact]
@@ -260,6 +267,18 @@ public class HeroTests
         Assert.True(At("BulletPlayer(Clone)").x < 8.8f);
         Do("wait 20");
         Assert.Equal(0, Count("BulletPlayer(Clone)"));
+        // A flyer shot down shortly before its next shot is due fires no more.
+        Place("Hero", 23f, -1.25f);
+        for (int i = 0; i < 300 && !Engine.Sounds.Contains("soundEnemyShoot"); i++) Do("wait 1");
+        Do("wait 80");
+        Place("Hero", 20.8f, -1.25f);
+        Place("Flyer", 20f, -1f);
+        Do("touch Shoot", "untouch Shoot");
+        for (int i = 0; i < 30 && !Enemy("Flyer").enemyDie; i++) Do("wait 1");
+        Assert.True(Enemy("Flyer").enemyDie);
+        Engine.Sounds.Clear();
+        Do("wait 70");
+        Assert.DoesNotContain("soundEnemyShoot", Engine.Sounds);
     }
 
     [Fact]
