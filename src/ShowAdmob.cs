@@ -87,8 +87,9 @@ public class ShowAdmob : MonoBehaviour
 				string gUID = EncryptManager.getInstance ().decode ("AgUlBDY+FAo4BTYlAg8pAyUkBQ4kHiUuFB44CDA1Ag8pCSE4Dg==");
 				// Each call destroys and replaces the stored banner view. ShowSmallBanner needs at
 				// least one call first, or bannerView is null.
-				if (bannerView != null)
+				if (bannerView != null) {
 						bannerView.Destroy ();
+				}
 				bannerView = new BannerView (gUID, AdSize.SmartBanner, AdPosition.Top);
 				// Called when an ad request has successfully loaded.
 				bannerView.OnAdLoaded += HandleAdLoaded;
