@@ -29,7 +29,7 @@ public class BulletEnemy_Controller : MonoBehaviour {
 
 		// Probe spans 0.028 above to 0.028 below the centre; any collider on the map mask ends the
 		// bullet.
-		RaycastHit2D _hit = Physics2D.Linecast (new Vector2(transform.position.x, transform.position.y + 0.028f), new Vector2(transform.position.x, transform.position.y - 0.028f), (int)MainScene.Instance.mask_DefaultMap);
+		RaycastHit2D _hit = Physics2D.Linecast (new Vector2(transform.position.x, transform.position.y + 0.028f), new Vector2(transform.position.x, transform.position.y - 0.028f), MainScene.Instance.mask_DefaultMap);
 		if (_hit && _hit.collider != null) {
 			Destroy (gameObject);
 		}

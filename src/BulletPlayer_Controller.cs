@@ -105,7 +105,7 @@ public class BulletPlayer_Controller : MonoBehaviour {
 		ItemStartRun ();
 		// Vertical probe from 0.1 above to 0.18 below the centre, so hits land mostly under the
 		// bullet.
-		RaycastHit2D _hit = Physics2D.Linecast (new Vector2(transform.position.x, transform.position.y + 0.1f), new Vector2(transform.position.x, transform.position.y - 0.18f), (int)bulletMask);
+		RaycastHit2D _hit = Physics2D.Linecast (new Vector2(transform.position.x, transform.position.y + 0.1f), new Vector2(transform.position.x, transform.position.y - 0.18f), bulletMask);
 
 		if (_hit && _hit.collider != null) {
 			if (_hit.transform.gameObject.tag == EncryptManager.getInstance ().decode("DiUTLB0=") || _hit.transform.gameObject.tag == EncryptManager.getInstance ().decode ("DiUTLB1Y")) {
@@ -123,7 +123,7 @@ public class BulletPlayer_Controller : MonoBehaviour {
 
 		// Horizontal probe 0.151 either side, 0.1 below centre; touching the side-wall mask
 		// removes the bullet.
-		RaycastHit2D _hitDoiHuong = Physics2D.Linecast (new Vector2(transform.position.x - 0.151f, transform.position.y - 0.1f), new Vector2(transform.position.x + 0.151f, transform.position.y - 0.1f), (int)bulletDoiHuong);
+		RaycastHit2D _hitDoiHuong = Physics2D.Linecast (new Vector2(transform.position.x - 0.151f, transform.position.y - 0.1f), new Vector2(transform.position.x + 0.151f, transform.position.y - 0.1f), bulletDoiHuong);
 		Debug.DrawLine (new Vector2(transform.position.x - 0.151f, transform.position.y - 0.1f), new Vector2(transform.position.x + 0.151f, transform.position.y - 0.1f), Color.yellow);
 		if (_hitDoiHuong && _hitDoiHuong.collider != null) {
 			Destroy (gameObject);	

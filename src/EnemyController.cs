@@ -147,7 +147,7 @@ public class EnemyController : MonoBehaviour {
 				if (enemyCanDoiHuong) {
 					// Ground probe goes 0.28 down just ahead of the feet; finding no ground means
 					// a ledge, so the walker turns back.
-					RaycastHit2D _hit = Physics2D.Linecast (new Vector3(transform.position.x - box2d.size.x * revert, transform.position.y), new Vector3(transform.position.x - box2d.size.x * revert, transform.position.y - 0.28f), (int)groundMask);
+					RaycastHit2D _hit = Physics2D.Linecast (new Vector3(transform.position.x - box2d.size.x * revert, transform.position.y), new Vector3(transform.position.x - box2d.size.x * revert, transform.position.y - 0.28f), groundMask);
 					if (_hit.collider == null) {
 						// reverse direction and flip the image
 						normalizedHorizontalSpeed = -normalizedHorizontalSpeed;
@@ -160,7 +160,7 @@ public class EnemyController : MonoBehaviour {
 				}
 				// Wall probe from 0.28 below to 0.10 above the leading edge; hitting a brick
 				// reverses direction like a ledge does.
-				RaycastHit2D _hitBrick = Physics2D.Linecast (new Vector3(transform.position.x - box2d.size.x * revertBrick, transform.position.y - 0.28f), new Vector3(transform.position.x - box2d.size.x * revertBrick, transform.position.y + 0.10f), (int)groundMaskBrick);
+				RaycastHit2D _hitBrick = Physics2D.Linecast (new Vector3(transform.position.x - box2d.size.x * revertBrick, transform.position.y - 0.28f), new Vector3(transform.position.x - box2d.size.x * revertBrick, transform.position.y + 0.10f), groundMaskBrick);
 				if (_hitBrick.collider != null) {
 					// reverse direction and flip the image
 					normalizedHorizontalSpeed = -normalizedHorizontalSpeed;
