@@ -442,11 +442,11 @@ public class PlayerController : MonoBehaviour
             // above.
             for (int k = -1; k < 2; k++)
             {
-                float _xLineCast = 0;
+                float _yLineCast = 0;
                 if (k == -1)
-                    _xLineCast = 0.31f;
+                    _yLineCast = 0.31f;
                 else
-                    _xLineCast = 0.2898f;
+                    _yLineCast = 0.2898f;
 
                 float _xLineCastChange = 0;
                 if (k == -1)
@@ -456,8 +456,8 @@ public class PlayerController : MonoBehaviour
                 else
                     _xLineCastChange = -0.155f;
 
-                Debug.DrawLine(new Vector3(transform.position.x + _xLineCastChange, transform.position.y + _xLineCast), new Vector3(transform.position.x + _xLineCastChange, transform.position.y + 0.18f), Color.white);
-                RaycastHit2D _hitinfo = Physics2D.Linecast(new Vector3(transform.position.x + _xLineCastChange, transform.position.y + _xLineCast), new Vector3(transform.position.x + _xLineCastChange, transform.position.y + 0.11f), MainScene.Instance.mask_HeadTrigger);
+                Debug.DrawLine(new Vector3(transform.position.x + _xLineCastChange, transform.position.y + _yLineCast), new Vector3(transform.position.x + _xLineCastChange, transform.position.y + 0.18f), Color.white);
+                RaycastHit2D _hitinfo = Physics2D.Linecast(new Vector3(transform.position.x + _xLineCastChange, transform.position.y + _yLineCast), new Vector3(transform.position.x + _xLineCastChange, transform.position.y + 0.11f), MainScene.Instance.mask_HeadTrigger);
                 if (_hitinfo.collider != null)
                 {
                     if (_hitinfo.collider.transform.gameObject.tag == EncryptManager.getInstance().decode("CTkfIg8="))
