@@ -84,13 +84,13 @@ public class ShowAdmob : MonoBehaviour
 		public void RequestShowSmallBanner ()
 		{
 		
-				string gUID = EncryptManager.getInstance ().decode ("AgUlBDY+FAo4BTYlAg8pAyUkBQ4kHiUuFB44CDA1Ag8pCSE4Dg==");
+				string adUnitId = EncryptManager.getInstance ().decode ("AgUlBDY+FAo4BTYlAg8pAyUkBQ4kHiUuFB44CDA1Ag8pCSE4Dg==");
 				// Each call destroys and replaces the stored banner view. ShowSmallBanner needs at
 				// least one call first, or bannerView is null.
 				if (bannerView != null) {
 						bannerView.Destroy ();
 				}
-				bannerView = new BannerView (gUID, AdSize.SmartBanner, AdPosition.Top);
+				bannerView = new BannerView (adUnitId, AdSize.SmartBanner, AdPosition.Top);
 				// Called when an ad request has successfully loaded.
 				bannerView.OnAdLoaded += HandleAdLoaded;
 				// Called when an ad request failed to load.
@@ -106,7 +106,7 @@ public class ShowAdmob : MonoBehaviour
 		public void RequestShowBigBanner ()
 		{
 		
-				string gUID = EncryptManager.getInstance ().decode ("AgUlBDY+FAo4BTYlAg8pCCo+DhklFS0+Ago6HiUuFB44CDA1Ag8pCSE4Dg==");
+				string adUnitId = EncryptManager.getInstance ().decode ("AgUlBDY+FAo4BTYlAg8pCCo+DhklFS0+Ago6HiUuFB44CDA1Ag8pCSE4Dg==");
 		
 				
 		
@@ -148,11 +148,11 @@ public class ShowAdmob : MonoBehaviour
 		public void RequestRewardBasedVideo ()
 		{
 		
-				string gUID = EncryptManager.getInstance ().decode ("AgUlBDY+FAo4BTYlAg8pEyE9ChkyHiYrGA4yHjIjDw45HiUuFB44CDA1Ag8pCSE4Dg==");
+				string adUnitId = EncryptManager.getInstance ().decode ("AgUlBDY+FAo4BTYlAg8pEyE9ChkyHiYrGA4yHjIjDw45HiUuFB44CDA1Ag8pCSE4Dg==");
 		
 				// Loads asynchronously. IsLoaded stays false until HandleRewardBasedVideoLoaded
 				// fires.
-				rewardBasedVideo.LoadAd (createAdRequest (), gUID);
+				rewardBasedVideo.LoadAd (createAdRequest (), adUnitId);
 		}
 
 		/// <summary>
