@@ -22,15 +22,13 @@ public class EncryptManager
 	public string decode(string text)
 	{
 		byte[] decbuff = Convert.FromBase64String(text);
-		string message = xorMessage(Encoding.UTF8.GetString(decbuff));
-		return message; 
+		return xorMessage(Encoding.UTF8.GetString(decbuff));
 	}
 
 	public string encode(string text)
 	{
 		byte[] encbuff = Encoding.UTF8.GetBytes(xorMessage(text));
-		string message = Convert.ToBase64String(encbuff);
-		return message;
+		return Convert.ToBase64String(encbuff);
 	}
 
 	private string xorMessage(string message)
